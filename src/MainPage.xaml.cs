@@ -78,10 +78,7 @@ namespace Silverlight4.Interoperability.Taskbar
         private string GetFolderPath()
         {
             // Setup ComObject
-            dynamic shellApplication = AutomationFactory.CreateObject("Shell.Application");
-
-            // Setup Shell for Object
-            using (dynamic shell = shellApplication)
+            using (dynamic shell = AutomationFactory.CreateObject("Shell.Application"))
             {
                 // Get namespace
                 dynamic folder = shell.NameSpace(23);
@@ -98,10 +95,7 @@ namespace Silverlight4.Interoperability.Taskbar
         private void PinToTaskbar(string fileName)
         {
             // Setup ComObject
-            dynamic shellApplication = AutomationFactory.CreateObject("Shell.Application");
-
-            // Setup Shell for Object
-            using (dynamic shell = shellApplication)
+            using (dynamic shell = AutomationFactory.CreateObject("Shell.Application"))
             {
                 // Get namespace
                 dynamic folder = shell.NameSpace(GetFolderPath());
