@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Runtime.InteropServices.Automation;
 using System.Windows.Input;
-using System.Windows.Browser;
 
 namespace Silverlight4.Interoperability.Taskbar
 {

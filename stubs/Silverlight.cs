@@ -244,10 +244,6 @@ namespace System.Windows.Input
     }
 }
 
-namespace System.Windows.Browser
-{
-}
-
 namespace System.Runtime.InteropServices.Automation
 {
     public static class AutomationFactory
